@@ -393,8 +393,7 @@ public class Ball : MonoBehaviour
 
     public  void givePlayerRocket()
     {
-        // This passes 1, which grants the shield, not the rocket.
-        activateUpgrade(1);
+        activateUpgrade(2);
     }
 
     private void activateUpgrade(int upgrade)
