@@ -75,6 +75,10 @@ public class BallTests : SceneTest
         Assert.Equal(Color.yellow, ScoreAnims.Single().color);
         scene.RunSeconds(2f);
         Assert.DoesNotContain(circle, Circles);
+
+        scene.ball.givePlayerRocket();
+        scene.ball.nextlevel();
+        Assert.False(scene.ball.rocket.activeSelf);
     }
 
     [Fact]
