@@ -15,9 +15,7 @@ public class GameScene
 
     public Camera camera;
     public BackgroundManager backgroundManager;
-    public GameObject backgroundParticles;
     public AudioManager audioManager;
-    public AudioMixer mixer = new AudioMixer();
     public Ball ball;
     public CircleSpawn circleSpawn;
     public DataController dataController;
@@ -58,15 +56,15 @@ public class GameScene
         backgroundManager.wallBottom = Add<SpriteRenderer>("wallBottom", tag: "wall");
         backgroundManager.wallLeft = Add<SpriteRenderer>("wallLeft", tag: "wall");
         backgroundManager.wallRight = Add<SpriteRenderer>("wallRight", tag: "wall");
-        backgroundParticles = backgroundManager.BackgrpundParticels = Make("BackgroundParticles");
-        for (int i = 0; i < 3; i++) Add<ParticleSystem>("ParticleSystem", Make("particles" + i, backgroundParticles.transform, active: false).transform);
+        backgroundManager.BackgrpundParticels = Make("BackgroundParticles");
+        for (int i = 0; i < 3; i++) Add<ParticleSystem>("ParticleSystem", Make("particles" + i, backgroundManager.BackgrpundParticels.transform, active: false).transform);
     }
 
     // Inactive until its sounds are set, as Awake reads them.
     void BuildAudio()
     {
         audioManager = Add<AudioManager>("AudioManager", active: false);
-        audioManager.audioMixerSound = mixer;
+        audioManager.audioMixerSound = new AudioMixer();
         AudioMixerGroup music = new AudioMixerGroup { name = "Music" }, sound = new AudioMixerGroup { name = "Sound" };
         audioManager.sounds = soundNames.Select((n, i) => new Sound { name = n, clip = new AudioClip { name = n }, loop = i < 5 && n != "gameover", am = i < 5 ? music : sound }).ToArray();
         audioManager.gameObject.SetActive(true);

@@ -13,8 +13,8 @@ public class AudioAndBackgroundTests : SceneTest
 
         Assert.Equal(GameScene.soundNames.Length, scene.audioManager.sounds.Select(s => s.source).Distinct().Count());
         Assert.All(scene.audioManager.sounds, s => Assert.Same(s.clip, s.source.clip));
-        Assert.True(scene.mixer.GetFloat("Sound", out float sound) && sound == -10f);
-        Assert.True(scene.mixer.GetFloat("Music", out float music) && music == -20f);
+        Assert.True(scene.audioManager.audioMixerSound.GetFloat("Sound", out float sound) && sound == -10f);
+        Assert.True(scene.audioManager.audioMixerSound.GetFloat("Music", out float music) && music == -20f);
         Assert.True(Source("music").isPlaying);
         Assert.Equal("Music", Source("music").outputAudioMixerGroup.name);
 
@@ -57,7 +57,7 @@ public class AudioAndBackgroundTests : SceneTest
         Color wall = scene.backgroundManager.wallTop.color;
         Assert.All(new[] { scene.backgroundManager.wallBottom, scene.backgroundManager.wallLeft, scene.backgroundManager.wallRight }, w => Assert.Equal(wall, w.color));
         Assert.True(wall.r <= 0.1f && wall.g <= 0.1f && wall.b <= 0.1f);
-        GameObject[] shown = scene.Children(scene.backgroundParticles).Where(p => p.activeSelf).ToArray();
+        GameObject[] shown = scene.Children(scene.backgroundManager.BackgrpundParticels).Where(p => p.activeSelf).ToArray();
         Assert.Single(shown);
         float alpha = shown[0].transform.GetChild(0).GetComponent<ParticleSystem>().main.startColor.a;
         Assert.InRange(alpha, 0.13f, 0.16f);
