@@ -4,6 +4,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 
+// A fixed seed, so that every run plays the same round.
 UnityEngine.Random.InitState(7);
 GameScene scene = new GameScene();
 scene.RunSeconds(0.5f);
