@@ -127,7 +127,7 @@ namespace UnityEngine
             if (!clips.TryGetValue(stateName, out var clip)) return;
             Engine.timers.Add((Time.time + clip.length, () =>
             {
-                if (enabled && !gameObject.destroyed && gameObject.activeInHierarchy) gameObject.SendMessage(clip.function);
+                if (Engine.Running(this)) gameObject.SendMessage(clip.function);
             }));
         }
     }

@@ -43,7 +43,7 @@ namespace UnityEngine
 
         static T[] Live<T>() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToArray();
 
-        static bool Running(MonoBehaviour b) => b.enabled && !b.gameObject.destroyed && b.gameObject.activeInHierarchy;
+        internal static bool Running(Behaviour b) => b.enabled && !b.gameObject.destroyed && b.gameObject.activeInHierarchy;
 
         static List<(float at, T item)> Due<T>(List<(float at, T item)> list)
         {
