@@ -36,6 +36,8 @@ public class Ball : MonoBehaviour
 
     int bounceint = 1;
 
+    float slowDownEnd;
+
     public AudioManager audioManager;
 
     public int combo;
@@ -56,8 +58,8 @@ public class Ball : MonoBehaviour
     {
         isColliding = false;
         // sqrMagnitude is compared with squared limits: 4 means speed 2 and 9 means speed 3, so
-        // speed is kept between 2 and 3 every frame.
-        if (rb.velocity.sqrMagnitude < 4f)
+        // speed is kept between 2 and 3 every frame, but not raised while a slow-down lasts.
+        if (rb.velocity.sqrMagnitude < 4f && Time.time >= slowDownEnd)
         {
             
             // A zero velocity stays zero, because normalized of zero is zero.
@@ -350,7 +352,7 @@ public class Ball : MonoBehaviour
 
             Destroy(collision.gameObject);
 
-            // Slow-down sets the speed to 0.1, but Update raises it back to 2 on the next frame.
+            // Slow-down sets the speed to 0.1 for two seconds; then Update raises it back to 2.
             activateUpgrade(3);
             circleSpawn.SpawnUpgrade();
         }
@@ -414,6 +416,7 @@ public class Ball : MonoBehaviour
             // Clears any held shield or rocket after slowing down, so slow-down replaces the
             // current upgrade.
             rb.velocity = rb.velocity.normalized * 0.1f;
+            slowDownEnd = Time.time + 2f;
             //bring way slower:
             deactivateUpgrades();
             playerHasUpgrade = 0;

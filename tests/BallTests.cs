@@ -157,8 +157,12 @@ public class BallTests : SceneTest
         Touch(Copy(scene.circleSpawn.timePreflab));
         Assert.False(scene.ball.rocket.activeSelf);
         Assert.Empty(Upgrades);
+        Rigidbody2D body = scene.ball.GetComponent<Rigidbody2D>();
+        scene.RunSeconds(1.5f);
+        Assert.Equal(0.1, body.velocity.magnitude, 3);
         scene.RunSeconds(20f);
         Assert.Single(Upgrades);
+        Assert.Equal(2.0, body.velocity.magnitude, 3);
     }
 
     [Fact]
