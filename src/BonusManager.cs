@@ -47,7 +47,7 @@ public class BonusManager : MonoBehaviour
         {
             // Child 0 of each button is hidden to show the bonus is claimed; each button needs at
             // least one child.
-            button.transform.GetChild(0).gameObject.SetActive(false); ;
+            button.transform.GetChild(0).gameObject.SetActive(false);
         }
 
     }
@@ -56,7 +56,7 @@ public class BonusManager : MonoBehaviour
     {
         foreach (GameObject button in rateButtons)
         {
-            button.transform.GetChild(0).gameObject.SetActive(false); ;
+            button.transform.GetChild(0).gameObject.SetActive(false);
         }
 
 
@@ -67,7 +67,7 @@ public class BonusManager : MonoBehaviour
         foreach (GameObject button in twitterButtons)
         {
 
-            button.transform.GetChild(0).gameObject.SetActive(false); ;
+            button.transform.GetChild(0).gameObject.SetActive(false);
         }
 
 
@@ -77,7 +77,7 @@ public class BonusManager : MonoBehaviour
     {
         foreach (GameObject button in instaButtons)
         {
-            button.transform.GetChild(0).gameObject.SetActive(false); ;
+            button.transform.GetChild(0).gameObject.SetActive(false);
         }
 
     }
